@@ -18,8 +18,7 @@ namespace Ads.Impl
 
         public void Dispose()
         {
-            // Completing before disposal lets subscribers, such as a pending Single, end their
-            // waits.
+            // Completing before disposal lets subscribers end their waits.
             internalSubject.OnCompleted();
             internalSubject.Dispose();
             internalSubject = null;

@@ -76,7 +76,8 @@ namespace Ads.Impl
             return Observable.FromEvent<string>(h => adProvider.AD_LOADED += h,
                                                                     h => adProvider.AD_LOADED -= h)
                                                                  .Where(IsThisAdPlacement)
-                                                                 .Single()
+                                                                 .First()
+                                                                 .IgnoreElements()
                                                                  .AsUnitObservable();
         }
 
@@ -92,8 +93,7 @@ namespace Ads.Impl
             // Only the error path invokes onAdFetchFailed. A successful load is ignored on this
             // subscription.
             fetchObservable.SubscribeWithState(onAdError, null, 
-                                DoErrorCallback,
-                                null);
+                                DoErrorCallback);
         }
 
         public void ShowAd(Action<AdPlacement> onAdComplete = null, Action<AdPlacement> onAdCancelled = null)
@@ -115,7 +115,8 @@ namespace Ads.Impl
             return Observable.FromEvent<string>(h => adProvider.AD_SHOWN += h,
                                                 h => adProvider.AD_SHOWN -= h)
                                              .Where(IsThisAdPlacement)
-                                             .Single()
+                                             .First()
+                                             .IgnoreElements()
                                              .AsUnitObservable();
         }
     }
