@@ -9,18 +9,18 @@ namespace Ads.Impl
     {
         string placement;
 
-        AdProviderListener adProvider;
+        AdProviderListener providerListener;
         ShowAdRequestHub showHub;
         FetchAdRequestHub fetchHub;
 
         public RxAdPlacement(
             string placement,
-            AdProviderListener adProvider,
+            AdProviderListener providerListener,
             ShowAdRequestHub showHub,
             FetchAdRequestHub fetchHub)
         {
             this.placement = placement;
-            this.adProvider = adProvider;
+            this.providerListener = providerListener;
             this.showHub = showHub;
             this.fetchHub = fetchHub;
         }
@@ -44,13 +44,13 @@ namespace Ads.Impl
 
         public bool IsReady()
         {
-            return adProvider.AdReady(placement);
+            return providerListener.AdReady(placement);
         }
 
         public void FetchAd(Action<AdPlacement> onAdReady = null, Action<AdPlacement> onAdFetchFailed = null)
         {
             // If the ad is already ready, only onAdReady fires and no fetch request is sent.
-            if (adProvider.AdReady(placement))
+            if (providerListener.AdReady(placement))
             {
                 DoCallback(onAdReady);
             }
@@ -73,8 +73,8 @@ namespace Ads.Impl
 
         private IObservable<Unit> CreateFetchObservable()
         {
-            return Observable.FromEvent<string>(h => adProvider.AD_LOADED += h,
-                                                                    h => adProvider.AD_LOADED -= h)
+            return Observable.FromEvent<string>(h => providerListener.AD_LOADED += h,
+                                                                    h => providerListener.AD_LOADED -= h)
                                                                  .Where(IsThisAdPlacement)
                                                                  .First()
                                                                  .IgnoreElements()
@@ -112,8 +112,8 @@ namespace Ads.Impl
 
         private IObservable<Unit> CreateShowObservable()
         {
-            return Observable.FromEvent<string>(h => adProvider.AD_SHOWN += h,
-                                                h => adProvider.AD_SHOWN -= h)
+            return Observable.FromEvent<string>(h => providerListener.AD_SHOWN += h,
+                                                h => providerListener.AD_SHOWN -= h)
                                              .Where(IsThisAdPlacement)
                                              .First()
                                              .IgnoreElements()
