@@ -50,8 +50,8 @@ namespace Ads.Installer
         private AdPlacement UseInjectionIdAsPlacement(InjectContext injectContext)
         {
             ConcreteAdPlacementBuilder adPlacementBuilder = Container.Resolve<ConcreteAdPlacementBuilder>();
-            string injectionConcreteType = (string)injectContext.GetBindingId().Identifier;
-            return adPlacementBuilder.Create(injectionConcreteType);
+            string placement = (string)injectContext.GetBindingId().Identifier;
+            return adPlacementBuilder.Create(placement);
         }
     }
 }
